@@ -203,7 +203,7 @@ namespace WpfApplication1
                 }
                 else if (cKey.IndexOf("02") != -1)//mode 2
                 {
-                    this.StartupUri = new System.Uri("MainWindow.xaml", System.UriKind.RelativeOrAbsolute);
+                    this.StartupUri = new System.Uri("ColorShowSimple.xaml", System.UriKind.RelativeOrAbsolute);
                 }
                 else if (cKey.IndexOf("03") != -1)//mode 3
                 {
@@ -219,7 +219,7 @@ namespace WpfApplication1
                 }
                 else if (cKey.IndexOf("06") != -1)
                 {
-                    this.StartupUri = new System.Uri("Mode4.xaml", System.UriKind.RelativeOrAbsolute);
+                    this.StartupUri = new System.Uri("CpuUsage.xaml", System.UriKind.RelativeOrAbsolute);
                 }
                 else if (cKey.IndexOf("00000000") != -1)
                 {

@@ -259,7 +259,7 @@ namespace WpfApplication1
             else if (index == 3)
             {
                 WriteWinPos();
-                Mode4 win = new Mode4();
+                CpuUsage win = new CpuUsage();
                 win.Show();
                 this.Close();
             }

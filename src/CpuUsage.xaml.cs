@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using CommonData;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using CommonData;
 using System.IO.Ports;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -22,7 +21,7 @@ namespace WpfApplication1
         private static decimal _criticalTripPoint;
         private static decimal _thermalStamp;
 
-        private static decimal ConvertToCelsius(string reading)
+        internal static decimal ConvertToCelsius(string reading)
         {
             return decimal.Parse(reading) / 10 - 27315 / 100m;
         }
@@ -332,7 +331,7 @@ namespace WpfApplication1
             {
                 WriteWinPos();
                 timer1.Stop();
-                var form1 = new Mode4();
+                var form1 = new CpuUsage();
                 form1.Show();
                 Close();
             }
