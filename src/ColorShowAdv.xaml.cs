@@ -35,10 +35,7 @@ namespace WpfApplication1
         // Switch to Mode2-Simple
         private void btnSimple(object sender, RoutedEventArgs e)
         {
-            ModeWindow.WriteWinPos(this);
-            ColorShowSimpleV3 win = new ColorShowSimpleV3();
-            win.Show();
-            Close();
+            ModeWindow.Switch(this, 1);
         }
 
         // Mode choose combobox
