@@ -8,7 +8,6 @@ namespace WpfApplication1
     // Single Color, mode 1: one colour, saved as Mode1S\Color1
     public partial class SingleSimpleV3 : Window
     {
-        private bool bWhite = false;
         //Color of each bubble
         private string strRed = "FF0000";
         private string strOrg = "FF3200";
@@ -77,9 +76,7 @@ namespace WpfApplication1
             {
                 if (Convert.ToUInt32(strs[i], 16) == color)
                 {
-                    bWhite = btns[i] == WhiteBtn;
                     DrawBitmapOntoBtn(btns[i]);
-                    bWhite = false;
                 }
             }
         }
@@ -97,7 +94,7 @@ namespace WpfApplication1
             System.Windows.Controls.Image myImage = new System.Windows.Controls.Image();
             myImage.Width = 22;
             myImage.Height = 22;
-            if (bWhite == true)
+            if (Btn == WhiteBtn) // the white swatch has a check-mark image of its own
             {
                 myImage.Source = new BitmapImage(new Uri(@"pack://application:,,,/VIKI_UI_Mode-1_simple_v2_Images/Active state for swatches.png"));
             }
@@ -149,9 +146,7 @@ namespace WpfApplication1
 
         private void btnWhite(object sender, RoutedEventArgs e)//RGB:255,255,255
         {
-            this.bWhite = true;
             PickColor(WhiteBtn, strWhitebrush);
-            this.bWhite = false;
         }
 
         private void btnMidGrey(object sender, RoutedEventArgs e)//RGB: 51,51,51
