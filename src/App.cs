@@ -24,7 +24,7 @@ namespace WpfApplication1
                 WpfApplication1.Properties.Resources.Culture = new CultureInfo("ar-sa");
             }
 
-            if (CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "ba")
+            if (CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "bg")
             {
                 WpfApplication1.Properties.Resources.Culture = new CultureInfo("bg-bg");
             }
@@ -173,7 +173,7 @@ namespace WpfApplication1
                 WpfApplication1.Properties.Resources.Culture = new CultureInfo("pt-pt");
             }
 
-            if (CultureManager.UICulture.Name.ToLower() == "pt-BR")
+            if (CultureManager.UICulture.Name.ToLower() == "pt-br")
             {
                 WpfApplication1.Properties.Resources.Culture = new CultureInfo("pt");
             }
@@ -195,6 +195,7 @@ namespace WpfApplication1
 
             if (rGetMode != null)
             {
+                rGetMode.Close();
                 cKey = myRegistry.Read("Mode", "CurrentMode");
 
                 if (cKey.IndexOf("01") != -1)//mode 1

@@ -78,7 +78,8 @@ namespace WpfApplication1
             Greenbrush = (System.Windows.Media.Brush)bc.ConvertFrom("#FF0DA907");
 
             // Check if Mode 2s Key exist
-            if (Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\IXVEVO\HPLighting\Mode2S") != null)
+            using (RegistryKey mode2S = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\IXVEVO\HPLighting\Mode2S"))
+            if (mode2S != null)
             {
                 // Read from Register and set Swatch accordingly
                 string cKey = myRegistry.Read("Color1", "Mode2S");
@@ -197,9 +198,10 @@ namespace WpfApplication1
         {
             string text = (sender as Slider).Value.ToString();
             iAdv = System.Convert.ToUInt32(text, 10);
-            if (iAdv == 10)
+            if (iAdv == 10 && !IsLoaded)
             {
-                if (Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\IXVEVO\HPLighting\Mode2S") != null)
+                using (RegistryKey mode2S = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\IXVEVO\HPLighting\Mode2S"))
+                if (mode2S != null)
                 {
                     string cKey = myRegistry.Read("Speed", "Mode2S");
                     if (myRegistry.o != null)
@@ -791,6 +793,7 @@ namespace WpfApplication1
             }
             else if (brush3 == null)
             {
+                brush2 = null;
                 CloseBtnControl(Slot2Add, Slot2Color);
                 Slot2Xbtn.Visibility = System.Windows.Visibility.Hidden;
                 Slot3Add.IsEnabled = false;
@@ -841,6 +844,7 @@ namespace WpfApplication1
             }
             else if (brush4 == null)
             {
+                brush3 = null;
                 CloseBtnControl(Slot3Add, Slot3Color);
                 Slot3Xbtn.Visibility = System.Windows.Visibility.Hidden;
                 Slot4Add.IsEnabled = false;
@@ -857,6 +861,7 @@ namespace WpfApplication1
         {
             CloseBtnControl(Slot4Add, Slot4Color);
             Slot4Xbtn.Visibility = System.Windows.Visibility.Hidden;
+            brush4 = null;
             ClearCheck();
             FocusManager.SetFocusedElement(this, null);
             myRegistry.DeleteKey("Color4", "Mode2S");

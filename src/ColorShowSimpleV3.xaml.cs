@@ -62,6 +62,7 @@ namespace WpfApplication1
             if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
                 {
                     Close();
+                    return;
                 }
             if (CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "he" || CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "ar")
             {
@@ -185,6 +186,7 @@ namespace WpfApplication1
                     myRegistry.o = null;
                     srtVal = null;
                 }
+                OurKey.Close();
             }
         }
 

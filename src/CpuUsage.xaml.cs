@@ -23,6 +23,7 @@ namespace WpfApplication1
         double tempColor;
         uint dwCpu, iAdv;
         private DispatcherTimer timer1 = new DispatcherTimer();
+        private PerformanceCounter cpu;
         
         double R1_0, G1_0, B1_0;
         double R1_33, G1_33, B1_33;
@@ -48,7 +49,8 @@ namespace WpfApplication1
                 this.InitializeComponent();
 
                  tempRegistry = new ModifyRegistry();
-                 if (Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\IXVEVO\\HPLighting\\Mode4") != null)
+                 using (RegistryKey mode4 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\IXVEVO\\HPLighting\\Mode4"))
+                 if (mode4 != null)
                  {
                      tempRegistry.Read("Usage", "Mode4");
                      if (tempRegistry.o != null)
@@ -61,6 +63,13 @@ namespace WpfApplication1
                  }
                
             }
+
+            // The first reading primes the counter; each tick then reads the usage since the tick before
+            cpu = new PerformanceCounter();
+            cpu.CategoryName = "Processor";
+            cpu.CounterName = "% Processor Time";
+            cpu.InstanceName = "_Total";
+            cpu.NextValue();
 
             //DispatcherTimer setup
             timer1.Tick += new EventHandler(timer1_Tick);
@@ -149,12 +158,6 @@ namespace WpfApplication1
         }
         public void getCurrentCpuUsage()
         {
-            PerformanceCounter cpu = new PerformanceCounter();
-            cpu.CategoryName = "Processor";
-            cpu.CounterName = "% Processor Time";
-            cpu.InstanceName = "_Total";
-            cpu.NextValue();
-            Thread.Sleep(1000);
             float cpuCounter = cpu.NextValue();
 
             iCpu = (int)Math.Round(cpuCounter);
@@ -183,12 +186,14 @@ namespace WpfApplication1
         {
 
             timer1.Stop();
+            cpu.Dispose();
             CallCpuUsage();
             Close();
         }
         private void KillExit(object sender, RoutedEventArgs e)
         {
             timer1.Stop();
+            cpu.Dispose();
             var form1 = new ColorShowAdv();
             form1.Show();
             Close();

@@ -40,7 +40,10 @@ namespace WpfApplication1
         public CpuTemp()
         {
             if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
+            {
                 Close();
+                return;
+            }
 
             if (CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "he" || CultureManager.UICulture.TwoLetterISOLanguageName.ToLower() == "ar")
             {
@@ -363,7 +366,8 @@ namespace WpfApplication1
         {
             ImportSvc.GetSetTempThread();
 
-            if (Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\IXVEVO\\HPLighting\\Mode3") != null)
+            using (RegistryKey mode3 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\IXVEVO\\HPLighting\\Mode3"))
+            if (mode3 != null)
             {
             hex = myRegistry.Read("Temp", "Mode3");
 
@@ -388,7 +392,7 @@ namespace WpfApplication1
         {
             DateTime date = System.Convert.ToDateTime(value);
             return (double)(date.Hour * 30)
-                + (double)(12 * date.Minute / 60);
+                + (double)(30 * date.Minute) / 60;
         }
 
         public object ConvertBack(object value, System.Type targetType,
