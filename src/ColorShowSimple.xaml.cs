@@ -83,7 +83,7 @@ namespace WpfApplication1
             {
                 // Read from Register and set Swatch accordingly
                 string cKey = myRegistry.Read("Color1", "Mode2S");
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     // Expend the Color Expender
                     ColorExpander.IsExpanded = true;
@@ -93,41 +93,41 @@ namespace WpfApplication1
                     //Reset the Slot flag so it won't create any problem in the future
                     //if user actually delete it themselves
                     bSlot1 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     cKey = null;
                 }
                 cKey = myRegistry.Read("Color2", "Mode2S");
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot2 = true;
                     ChkRegColor(cKey);
                     bSlot2 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     cKey = null;
                 }
                 cKey = myRegistry.Read("Color3", "Mode2S");
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot3 = true;
                     ChkRegColor(cKey);
                     bSlot3 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     cKey = null;
                 }
                 cKey = myRegistry.Read("Color4", "Mode2S");
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot4 = true;
                     ChkRegColor(cKey);
                     bSlot4 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     cKey = null;
                 }
                 cKey = myRegistry.Read("Speed", "Mode2S");
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
-                    SecSlider.Value = myRegistry.Fred;
-                    myRegistry.o = null;
+                    SecSlider.Value = myRegistry.Dword;
+                    myRegistry.RawValue = null;
                     cKey = null;                   
                 }
 
@@ -204,10 +204,10 @@ namespace WpfApplication1
                 if (mode2S != null)
                 {
                     string cKey = myRegistry.Read("Speed", "Mode2S");
-                    if (myRegistry.o != null)
+                    if (myRegistry.RawValue != null)
                     {
-                        SecSlider.Value = myRegistry.Fred;
-                        myRegistry.o = null;
+                        SecSlider.Value = myRegistry.Dword;
+                        myRegistry.RawValue = null;
                         cKey = null;
                         return;
                     }
@@ -617,7 +617,7 @@ namespace WpfApplication1
 
             // Re-arrange the Color Slot if any other slot is filled
             cKey = myRegistry.Read("Color2", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -625,11 +625,11 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color2", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
 
             }
             cKey = myRegistry.Read("Color3", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -637,11 +637,11 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
 
             cKey = myRegistry.Read("Color4", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -649,7 +649,7 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
 
 
@@ -733,7 +733,7 @@ namespace WpfApplication1
 
             // Re-arrange the Color Slot if any other slot is filled
             cKey = myRegistry.Read("Color3", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -741,10 +741,10 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             cKey = myRegistry.Read("Color4", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -752,7 +752,7 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
 
             // Perform GUI From 3rd Slot To 4th Slot
@@ -816,7 +816,7 @@ namespace WpfApplication1
             // Re-arrange the Color Slot if any other slot is filled
 
             cKey = myRegistry.Read("Color4", "Mode2S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 cKey = cKey.Substring(cKey.Length - 6);
                 iAdv = System.Convert.ToUInt32(cKey, 16);
@@ -824,7 +824,7 @@ namespace WpfApplication1
 
                 cKey = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
 
             // Perform GUI From 4th Slot To 3rd Slot

@@ -73,11 +73,11 @@ namespace WpfApplication1
             if (OurKey != null)
             {
                 srtVal = (string)(myRegistry.Read("Speed", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
-                    myRegistry.Write("Mode2S", "LastSpeed", myRegistry.Fred);
+                    myRegistry.Write("Mode2S", "LastSpeed", myRegistry.Dword);
                     srtVal = null;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                 }
             }
             InitializeComponent();
@@ -85,17 +85,17 @@ namespace WpfApplication1
 
             SecSlider.PreviewMouseUp += new MouseButtonEventHandler(SecSlider_Mouseup);
             srtVal = (string)(myRegistry.Read("LastSpeed", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
-                myRegistry.Write("Mode2S", "Speed", myRegistry.Fred);
-                SecSlider.Value = myRegistry.Fred;
+                myRegistry.Write("Mode2S", "Speed", myRegistry.Dword);
+                SecSlider.Value = myRegistry.Dword;
                 srtVal = null;
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
 
             this.TopBar.MouseLeftButtonDown += delegate { DragMove(); };
             srtVal = (string)(myRegistry.Read("Top", "CurrentMode"));
-            if (myRegistry.o == null)
+            if (myRegistry.RawValue == null)
             {
                 double sw = SystemParameters.PrimaryScreenWidth;
                 double sh = SystemParameters.PrimaryScreenHeight;
@@ -108,13 +108,13 @@ namespace WpfApplication1
             else
             {
                 srtVal = (string)(myRegistry.Read("Top", "CurrentMode"));
-                Top = myRegistry.Fred;
+                Top = myRegistry.Dword;
                 srtVal = null;
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
                 srtVal = (string)(myRegistry.Read("Left", "CurrentMode"));
-                Left = myRegistry.Fred;
+                Left = myRegistry.Dword;
                 srtVal = null;
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             BrushConverter mybc = new System.Windows.Media.BrushConverter();
             string subKey = "SOFTWARE" + "\\" + "IXVEVO" + "\\" + "HPLighting" + "\\" + "CurrentMode";
@@ -143,47 +143,47 @@ namespace WpfApplication1
             if (OurKey != null)
             {
                 srtVal = (string)(myRegistry.Read("Color1", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot1 = true;
                     this.ChkRegColor(srtVal);
                     bSlot1 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     srtVal = null;
                 }
                 srtVal = (string)(myRegistry.Read("Color2", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot2 = true;
                     this.ChkRegColor(srtVal);
                     bSlot2 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     srtVal = null;
                 }
                 srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot3 = true;
                     this.ChkRegColor(srtVal);
                     bSlot3 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     srtVal = null;
                 }
                 srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
                     bSlot4 = true;
                     this.ChkRegColor(srtVal);
                     bSlot4 = false;
-                    myRegistry.o = null;
+                    myRegistry.RawValue = null;
                     srtVal = null;
                 }
 
                 srtVal = (string)(myRegistry.Read("Speed", "Mode2S"));
-                if (myRegistry.o != null)
+                if (myRegistry.RawValue != null)
                 {
-                    SecSlider.Value = myRegistry.Fred;
-                    myRegistry.o = null;
+                    SecSlider.Value = myRegistry.Dword;
+                    myRegistry.RawValue = null;
                     srtVal = null;
                 }
                 OurKey.Close();
@@ -633,34 +633,34 @@ namespace WpfApplication1
             myRegistry.DeleteKey("Color1", "Mode2S");
             string srtVal;
             srtVal = (string)(myRegistry.Read("Color2", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color1", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color2", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color2", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             #endregion
             Slot1Xbtn.Focusable = false;
@@ -749,24 +749,24 @@ namespace WpfApplication1
             myRegistry.DeleteKey("Color2", "Mode2S");
             string srtVal;
             srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color2", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             if (Slot2Xbtn.IsFocused == true || Slot2Xbtn.IsPressed == true)
             {
@@ -829,14 +829,14 @@ namespace WpfApplication1
             myRegistry.DeleteKey("Color3", "Mode2S");
             string srtVal;
             srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
                 srtVal = srtVal.Substring(srtVal.Length - 6);
                 iAdv = Convert.ToUInt32(srtVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
                 srtVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
-                myRegistry.o = null;
+                myRegistry.RawValue = null;
             }
             Slot3Xbtn.Focusable = false;
             if (brush4 != null)

@@ -53,10 +53,10 @@ namespace WpfApplication1
                  if (mode4 != null)
                  {
                      tempRegistry.Read("Usage", "Mode4");
-                     if (tempRegistry.o != null)
+                     if (tempRegistry.RawValue != null)
                      {
                    
-                         int temptemp = Convert.ToInt32(tempRegistry.Fred);
+                         int temptemp = Convert.ToInt32(tempRegistry.Dword);
                          string empty = Convert.ToString(temptemp);
                          textBlock2.Text = temptemp + "%";
                      }

@@ -13,7 +13,7 @@ namespace WpfApplication1
         {
             ModifyRegistry myRegistry = new ModifyRegistry();
             myRegistry.Read("Mode", "CurrentMode");
-            string sKey = myRegistry.Fred.ToString();
+            string sKey = myRegistry.Dword.ToString();
 
             Thread callThread = new Thread(() => CallSVC(sKey));
             callThread.IsBackground = true;

@@ -11,7 +11,7 @@ namespace WpfApplication1
         {
             ModifyRegistry myRegistry = new ModifyRegistry();
             myRegistry.Read("Top", "CurrentMode");
-            if (myRegistry.o == null)
+            if (myRegistry.RawValue == null)
             {
                 win.Left = SystemParameters.PrimaryScreenWidth / 2 - win.Width / 2;
                 win.Top = SystemParameters.PrimaryScreenHeight / 2 - win.Height / 2;
@@ -19,9 +19,9 @@ namespace WpfApplication1
             }
             else
             {
-                win.Top = myRegistry.Fred;
+                win.Top = myRegistry.Dword;
                 myRegistry.Read("Left", "CurrentMode");
-                win.Left = myRegistry.Fred;
+                win.Left = myRegistry.Dword;
             }
             myRegistry.Write("CurrentMode", "Mode", mode);
             ImportSvc.CallThread();

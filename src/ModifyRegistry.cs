@@ -7,18 +7,18 @@ namespace WpfApplication1
     {
         private const string BaseKey = @"Software\IXVEVO\HPLighting\";
 
-        public object o;    // the value last read, null where it is absent
-        public uint Fred;   // its number
+        public object RawValue;  // the value last read, null where it is absent
+        public uint Dword;       // its number
 
         // Returns the DWORD as eight upper-case hex digits, "00000000" where it is absent
         public string Read(string keyName, string subKey)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(BaseKey + subKey))
             {
-                o = key == null ? null : key.GetValue(keyName);
+                RawValue = key == null ? null : key.GetValue(keyName);
             }
-            Fred = o == null ? 0 : unchecked((uint)(int)o);
-            return Fred.ToString("X8");
+            Dword = RawValue == null ? 0 : unchecked((uint)(int)RawValue);
+            return Dword.ToString("X8");
         }
 
         public void Write(string subKey, string keyName, uint value)

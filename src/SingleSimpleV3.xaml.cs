@@ -34,10 +34,10 @@ namespace WpfApplication1
             ModeWindow.Open(this, 1);
 
             myRegistry.Read("Color1", "Mode1S");
-            if (myRegistry.o != null)
+            if (myRegistry.RawValue != null)
             {
-                ChkRegColor(myRegistry.Fred);
-                myRegistry.o = null;
+                ChkRegColor(myRegistry.Dword);
+                myRegistry.RawValue = null;
             }
         }
 

@@ -57,7 +57,7 @@ namespace WpfApplication1
             timer1.Start();
 
             myRegistry.Read("Top", "CurrentMode");
-            if (myRegistry.o == null)
+            if (myRegistry.RawValue == null)
             {
                 double ScreenWidth = SystemParameters.PrimaryScreenWidth;
                 double ScreenHeight = SystemParameters.PrimaryScreenHeight;
@@ -71,11 +71,11 @@ namespace WpfApplication1
             else
             {
                 myRegistry.Read("Top", "CurrentMode");
-                Top = (double)myRegistry.Fred;
-                myRegistry.o = null;
+                Top = (double)myRegistry.Dword;
+                myRegistry.RawValue = null;
                 myRegistry.Read("Left", "CurrentMode");
-                Left = (double)myRegistry.Fred;
-                myRegistry.o = null;
+                Left = (double)myRegistry.Dword;
+                myRegistry.RawValue = null;
             }
 
             string keyRCstr = @"SOFTWARE\IXVEVO\HPLighting\CurrentMode";
@@ -89,7 +89,7 @@ namespace WpfApplication1
                 ImportSvc.CallThread();
 
                 hex = myRegistry.Read("Temp", "Mode3");
-                if (myRegistry.o == null)
+                if (myRegistry.RawValue == null)
                 {
                     ImportSvc.GetSetTempThread();
                 }

@@ -21,8 +21,8 @@ namespace WpfApplication1.Tests
             myRegistry.Write("Test", "Color1", 0xE91503);
 
             Assert.Equal("00E91503", myRegistry.Read("Color1", "Test"));
-            Assert.NotNull(myRegistry.o);
-            Assert.Equal(0xE91503u, myRegistry.Fred);
+            Assert.NotNull(myRegistry.RawValue);
+            Assert.Equal(0xE91503u, myRegistry.Dword);
         }
 
         [Fact]
@@ -32,10 +32,10 @@ namespace WpfApplication1.Tests
             myRegistry.Read("Speed", "Test");
 
             Assert.Equal("00000000", myRegistry.Read("Absent", "Test"));
-            Assert.Null(myRegistry.o);
-            Assert.Equal(0u, myRegistry.Fred);
+            Assert.Null(myRegistry.RawValue);
+            Assert.Equal(0u, myRegistry.Dword);
             Assert.Equal("00000000", myRegistry.Read("Temp", "AbsentSubKey"));
-            Assert.Null(myRegistry.o);
+            Assert.Null(myRegistry.RawValue);
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace WpfApplication1.Tests
 
             myRegistry.DeleteKey("Color4", "Test");
             myRegistry.Read("Color4", "Test");
-            Assert.Null(myRegistry.o);
+            Assert.Null(myRegistry.RawValue);
 
             myRegistry.DeleteKey("Color4", "Test");
             myRegistry.DeleteKey("Color4", "AbsentSubKey");
