@@ -53,7 +53,7 @@ namespace WpfApplication1
         private string strColor4;
         private uint iAdv;
         private ModifyRegistry myRegistry = new ModifyRegistry();
-        public Boolean IntervalVaueChanged { get; set; }
+        public Boolean IntervalValueChanged { get; set; }
         private RegistryKey rMode;
         private RegistryKey baseRegistryKey = Registry.CurrentUser;
 
@@ -69,55 +69,55 @@ namespace WpfApplication1
                 FlowDirection = System.Windows.FlowDirection.RightToLeft;
             }
             RegistryKey OurKey = Registry.CurrentUser.OpenSubKey("Software\\IXVEVO\\HPLighting\\Mode2S");
-            string srtVal;
+            string strVal;
             if (OurKey != null)
             {
-                srtVal = (string)(myRegistry.Read("Speed", "Mode2S"));
+                strVal = myRegistry.Read("Speed", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     myRegistry.Write("Mode2S", "LastSpeed", myRegistry.Dword);
-                    srtVal = null;
+                    strVal = null;
                     myRegistry.RawValue = null;
                 }
             }
             InitializeComponent();
-            IntervalVaueChanged = false;
+            IntervalValueChanged = false;
 
             SecSlider.PreviewMouseUp += new MouseButtonEventHandler(SecSlider_Mouseup);
-            srtVal = (string)(myRegistry.Read("LastSpeed", "Mode2S"));
+            strVal = myRegistry.Read("LastSpeed", "Mode2S");
             if (myRegistry.RawValue != null)
             {
                 myRegistry.Write("Mode2S", "Speed", myRegistry.Dword);
                 SecSlider.Value = myRegistry.Dword;
-                srtVal = null;
+                strVal = null;
                 myRegistry.RawValue = null;
             }
 
             this.TopBar.MouseLeftButtonDown += delegate { DragMove(); };
-            srtVal = (string)(myRegistry.Read("Top", "CurrentMode"));
+            strVal = myRegistry.Read("Top", "CurrentMode");
             if (myRegistry.RawValue == null)
             {
                 double sw = SystemParameters.PrimaryScreenWidth;
                 double sh = SystemParameters.PrimaryScreenHeight;
-                double halfw = this.Width;
-                double halfh = this.Height;
-                this.Left = sw / 2 - halfw / 2;
-                this.Top = sh / 2 - halfh / 2;
+                double windowWidth = this.Width;
+                double windowHeight = this.Height;
+                this.Left = sw / 2 - windowWidth / 2;
+                this.Top = sh / 2 - windowHeight / 2;
                 WriteWinPos();
             }
             else
             {
-                srtVal = (string)(myRegistry.Read("Top", "CurrentMode"));
+                strVal = myRegistry.Read("Top", "CurrentMode");
                 Top = myRegistry.Dword;
-                srtVal = null;
+                strVal = null;
                 myRegistry.RawValue = null;
-                srtVal = (string)(myRegistry.Read("Left", "CurrentMode"));
+                strVal = myRegistry.Read("Left", "CurrentMode");
                 Left = myRegistry.Dword;
-                srtVal = null;
+                strVal = null;
                 myRegistry.RawValue = null;
             }
             BrushConverter mybc = new System.Windows.Media.BrushConverter();
-            string subKey = "SOFTWARE" + "\\" + "IXVEVO" + "\\" + "HPLighting" + "\\" + "CurrentMode";
+            string subKey = @"SOFTWARE\IXVEVO\HPLighting\CurrentMode";
 
             rMode = baseRegistryKey.CreateSubKey(subKey);
             rMode.SetValue("Mode", 3, RegistryValueKind.DWord);
@@ -142,49 +142,49 @@ namespace WpfApplication1
 
             if (OurKey != null)
             {
-                srtVal = (string)(myRegistry.Read("Color1", "Mode2S"));
+                strVal = myRegistry.Read("Color1", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     bSlot1 = true;
-                    this.ChkRegColor(srtVal);
+                    this.ChkRegColor(strVal);
                     bSlot1 = false;
                     myRegistry.RawValue = null;
-                    srtVal = null;
+                    strVal = null;
                 }
-                srtVal = (string)(myRegistry.Read("Color2", "Mode2S"));
+                strVal = myRegistry.Read("Color2", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     bSlot2 = true;
-                    this.ChkRegColor(srtVal);
+                    this.ChkRegColor(strVal);
                     bSlot2 = false;
                     myRegistry.RawValue = null;
-                    srtVal = null;
+                    strVal = null;
                 }
-                srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
+                strVal = myRegistry.Read("Color3", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     bSlot3 = true;
-                    this.ChkRegColor(srtVal);
+                    this.ChkRegColor(strVal);
                     bSlot3 = false;
                     myRegistry.RawValue = null;
-                    srtVal = null;
+                    strVal = null;
                 }
-                srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
+                strVal = myRegistry.Read("Color4", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     bSlot4 = true;
-                    this.ChkRegColor(srtVal);
+                    this.ChkRegColor(strVal);
                     bSlot4 = false;
                     myRegistry.RawValue = null;
-                    srtVal = null;
+                    strVal = null;
                 }
 
-                srtVal = (string)(myRegistry.Read("Speed", "Mode2S"));
+                strVal = myRegistry.Read("Speed", "Mode2S");
                 if (myRegistry.RawValue != null)
                 {
                     SecSlider.Value = myRegistry.Dword;
                     myRegistry.RawValue = null;
-                    srtVal = null;
+                    strVal = null;
                 }
                 OurKey.Close();
             }
@@ -284,9 +284,9 @@ namespace WpfApplication1
 
         private void SecSlider_Mouseup(object sender, MouseButtonEventArgs e)
         {
-            if (IntervalVaueChanged == true)
+            if (IntervalValueChanged == true)
             {
-                IntervalVaueChanged = false;
+                IntervalValueChanged = false;
                 e.Handled = true;
                 iAdv = Convert.ToUInt32(SecSlider.Value);
                 if (iAdv == 0)
@@ -307,7 +307,7 @@ namespace WpfApplication1
 
         private void SpeedValuechanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            IntervalVaueChanged = true;
+            IntervalValueChanged = true;
             string s = (sender as System.Windows.Controls.Slider).Value.ToString();
             iAdv = Convert.ToUInt32(s, 10);
             if (iAdv == 0)
@@ -354,12 +354,12 @@ namespace WpfApplication1
         private void CallSVC()
         {
 
-            Process reportGenerator = new Process();
-            reportGenerator.StartInfo.UseShellExecute = false;
-            reportGenerator.StartInfo.FileName = "CallSvc.exe";
-            reportGenerator.StartInfo.CreateNoWindow = true;
-            reportGenerator.StartInfo.Arguments = "3"; //CallSvcc in mode3
-            reportGenerator.Start();
+            Process callSvc = new Process();
+            callSvc.StartInfo.UseShellExecute = false;
+            callSvc.StartInfo.FileName = "CallSvc.exe";
+            callSvc.StartInfo.CreateNoWindow = true;
+            callSvc.StartInfo.Arguments = "3"; //CallSvcc in mode3
+            callSvc.Start();
         }
         private void ChkRegColor(string cKey)
         {
@@ -631,34 +631,34 @@ namespace WpfApplication1
 
             #region "To delete Registry and restore layered."
             myRegistry.DeleteKey("Color1", "Mode2S");
-            string srtVal;
-            srtVal = (string)(myRegistry.Read("Color2", "Mode2S"));
+            string strVal;
+            strVal = myRegistry.Read("Color2", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color1", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color2", "Mode2S");
                 myRegistry.RawValue = null;
             }
-            srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
+            strVal = myRegistry.Read("Color3", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color2", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
                 myRegistry.RawValue = null;
             }
-            srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
+            strVal = myRegistry.Read("Color4", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
                 myRegistry.RawValue = null;
             }
@@ -747,24 +747,24 @@ namespace WpfApplication1
         private void Slot2Xbtn_click(object sender, RoutedEventArgs e)
         {
             myRegistry.DeleteKey("Color2", "Mode2S");
-            string srtVal;
-            srtVal = (string)(myRegistry.Read("Color3", "Mode2S"));
+            string strVal;
+            strVal = myRegistry.Read("Color3", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color2", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color3", "Mode2S");
                 myRegistry.RawValue = null;
             }
-            srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
+            strVal = myRegistry.Read("Color4", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
                 myRegistry.RawValue = null;
             }
@@ -827,14 +827,14 @@ namespace WpfApplication1
         private void Slot3Xbtn_click(object sender, RoutedEventArgs e)
         {
             myRegistry.DeleteKey("Color3", "Mode2S");
-            string srtVal;
-            srtVal = (string)(myRegistry.Read("Color4", "Mode2S"));
+            string strVal;
+            strVal = myRegistry.Read("Color4", "Mode2S");
             if (myRegistry.RawValue != null)
             {
-                srtVal = srtVal.Substring(srtVal.Length - 6);
-                iAdv = Convert.ToUInt32(srtVal, 16);
+                strVal = strVal.Substring(strVal.Length - 6);
+                iAdv = Convert.ToUInt32(strVal, 16);
                 myRegistry.Write("Mode2S", "Color3", iAdv);
-                srtVal = null;
+                strVal = null;
                 myRegistry.DeleteKey("Color4", "Mode2S");
                 myRegistry.RawValue = null;
             }
