@@ -71,10 +71,10 @@ namespace WpfApplication1
             else
             {
                 myRegistry.Read("Top", "CurrentMode");
-                Top = (double)myRegistry.Dword;
+                Top = myRegistry.Dword;
                 myRegistry.RawValue = null;
                 myRegistry.Read("Left", "CurrentMode");
-                Left = (double)myRegistry.Dword;
+                Left = myRegistry.Dword;
                 myRegistry.RawValue = null;
             }
 
@@ -311,9 +311,9 @@ namespace WpfApplication1
 
         private  void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int xxx = ComboBox.SelectedIndex;
+            int index = ComboBox.SelectedIndex;
 
-            if (xxx == 1)
+            if (index == 1)
             {
                 WriteWinPos();
                 var form1 = new ColorShowSimpleV3();
@@ -322,7 +322,7 @@ namespace WpfApplication1
                 Close();
               
             }
-            else if (xxx == 0)
+            else if (index == 0)
             {
                 WriteWinPos();
                 var form1 = new SingleSimpleV3();
@@ -330,7 +330,7 @@ namespace WpfApplication1
                 timer1.Stop();
                 Close();
             }
-            else if (xxx == 3)
+            else if (index == 3)
             {
                 WriteWinPos();
                 timer1.Stop();
@@ -338,7 +338,7 @@ namespace WpfApplication1
                 form1.Show();
                 Close();
             }
-            else if (xxx == 4) //Off
+            else if (index == 4) //Off
             {
                 WriteWinPos();
                 timer1.Stop();
@@ -391,7 +391,7 @@ namespace WpfApplication1
             object parameter, CultureInfo culture)
         {
             DateTime date = System.Convert.ToDateTime(value);
-            return (double)(date.Hour * 30)
+            return date.Hour * 30
                 + (double)(30 * date.Minute) / 60;
         }
 
