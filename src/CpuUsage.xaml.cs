@@ -36,9 +36,9 @@ namespace WpfApplication1
             {
                 ModifyRegistry tempRegistry;
                 Process[] hpcpu_processes = Process.GetProcessesByName("HPCpuUsage");
-                foreach (Process hppcu in hpcpu_processes)
+                foreach (Process hpCpu in hpcpu_processes)
                 {
-                    hppcu.Kill();
+                    hpCpu.Kill();
                 }
                 //define Color endpoints
                 R1_0 = 0; G1_0 = 0; B1_0 = 250;
@@ -56,9 +56,8 @@ namespace WpfApplication1
                      if (tempRegistry.RawValue != null)
                      {
                    
-                         int temptemp = Convert.ToInt32(tempRegistry.Dword);
-                         string empty = Convert.ToString(temptemp);
-                         textBlock2.Text = temptemp + "%";
+                         int usage = Convert.ToInt32(tempRegistry.Dword);
+                         textBlock2.Text = usage + "%";
                      }
                  }
                
